@@ -1,0 +1,17 @@
+using System.Resources;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace AutoMate.Plugins.OCR.UI.Controls
+{
+    /// <summary>
+    /// Interaction logic for FileOptionsControlFiltering.xaml
+    /// </summary>
+    public partial class FileOptionsFilterControl : UserControl
+    {
+        public FileOptionsFilterControl()
+        {
+            InitializeComponent();
+        }
+    }
+}
