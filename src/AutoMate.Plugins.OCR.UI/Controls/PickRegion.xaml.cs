@@ -244,7 +244,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
             {
                 if (ret == 0x70000011)
                 {
-                    if (MessageBox.Show(global::Resources.Plugins.OCR.R.InfoDownloadGhostScript, "", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                    if (MessageBox.Show(AutoMate.Resources.Plugins.OCR.R.InfoDownloadGhostScript, "", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                         return;
                 
                     OpenUrl("https://www.ghostscript.com/download/gsdnld.html");
@@ -319,14 +319,14 @@ namespace AutoMate.Plugins.OCR.UI.Controls
             
             if (!IsImgLoaded())
             {
-                MessageBox.Show(global::Resources.Plugins.OCR.R.ErrorImageNotLoaded);
+                MessageBox.Show(AutoMate.Resources.Plugins.OCR.R.ErrorImageNotLoaded);
                 return;
             }
 
             switch (cmbLanguages.SelectedItems.Count)
             {
                 case 0:
-                    MessageBox.Show(global::Resources.Plugins.OCR.R.ErrorOCRMissingLanguage);
+                    MessageBox.Show(AutoMate.Resources.Plugins.OCR.R.ErrorOCRMissingLanguage);
                     break;
                 default:
                     Rect copyRect = Frame;
@@ -459,7 +459,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 }
                 else
                 {
-                    MessageBox.Show(global::Resources.Plugins.OCR.R.SelectRegion, Title, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show(AutoMate.Resources.Plugins.OCR.R.SelectRegion, Title, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
             catch (Exception ex)

@@ -8,7 +8,6 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
     using AutoMate.Plugins.OCR.Utilities;
     using AutoMate.Plugins.UI;
     using AutoMate.Plugins.UI.WPF;
-    using AutoMate.Plugins.Utilities;
     using AutoMate.Resources.Plugins.OCR;
     using System.IO;
     using System.Linq;

@@ -1,11 +1,9 @@
-using AutoMate.Plugins.Enums;
 using AutoMate.Plugins.OCR.Binders.OCR;
 using AutoMate.Plugins.OCR.Constructs;
 using AutoMate.Plugins.OCR.UI.Controls;
 using AutoMate.Plugins.OCR.Utilities;
 using AutoMate.Plugins.UI;
 using AutoMate.Plugins.UI.WPF;
-using AutoMate.Plugins.Utilities;
 using System;
 using System.IO;
 using System.Linq;
@@ -28,7 +26,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
             ActivityChanging += GetWordsEditor_ActivityChanging;
             ActivityValidating += GetWordsEditor_ActivityValidating;
         }
-        private Binders.GetWordsBinder Binder { get { return DataContext as Binders.GetWordsBinder; } set { DataContext = value; } }
+        private GetWordsBinder Binder { get { return DataContext as GetWordsBinder; } set { DataContext = value; } }
 
         private void GetWordsEditor_ActivityValidating(object sender, ActivityValidateEventArgs args)
         {
@@ -81,7 +79,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
         private void GetWordsEditor_ActivityChanged(object sender, ActivityChangedEventArgs args)
         {
-            this.Binder = args.Binder as Binders.GetWordsBinder;
+            this.Binder = args.Binder as GetWordsBinder;
 
             if (!string.IsNullOrWhiteSpace(Binder.Top) ||
                 !string.IsNullOrWhiteSpace(Binder.Left) ||

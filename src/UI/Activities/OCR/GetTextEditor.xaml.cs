@@ -111,7 +111,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
                     };
 
-                    if (Binder.OcrEngineType == OcrEngineType.LuraEngine)
+                    if (Binder.OcrEngineType == OcrEngineType.Legacy)
                     {
                         ocrConfig.UseICR = Binder.UseICR;
                         ocrConfig.InvertImage = Binder.InvertImage;
@@ -163,7 +163,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
             Binder.ImageScale = construct.Scale.ToString();
             Binder.ExactCopy = construct.ExactCopy;
 
-            if (Binder.OcrEngineType == OcrEngineType.LuraEngine)
+            if (Binder.OcrEngineType == OcrEngineType.Legacy)
             {
                 Binder.UseICR = construct.UseICR;
                 Binder.InvertImage = construct.InvertImage;
@@ -178,7 +178,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
         private void pickRegion_RegionCancel(object sender)
         {
-            if (Binder.OcrEngineType == OcrEngineType.LuraEngine)
+            if (Binder.OcrEngineType == OcrEngineType.Legacy)
             {
                 var pickRegion = sender as PickRegion;
                 pickRegion.Close();
@@ -205,10 +205,10 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                 var unselectedItems = cmbLanguages.SelectedItems?.Select(l => (object)l.ItemValue)?.ToList();
                 switch (selectedEnum)
                 {
-                    case OcrEngineType.LuraEngine:
+                    case OcrEngineType.Legacy:
                         Binder.Languages = LanguagesUtility.GetLegacyLanguages();
                         break;
-                    case OcrEngineType.TesseractEngine:
+                    case OcrEngineType.Tesseract:
                         Binder.Languages = LanguagesUtility.GetTesseractLanguages();
                         break;
                 }

@@ -29,16 +29,16 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
             if (!Validate(txtSourceImage, !string.IsNullOrEmpty(txtSourceImage.Text), AR.ErrorSourceImageEmpty)) return;
             if (!Validate(txtDestinationImage, !string.IsNullOrEmpty(txtDestinationImage.Text), AR.ErrorDestinationImageEmpty)) return;
             ResizeBinder binder = Binder;
-            if (binder.ResizeType == OCR.Actions.ResizeType.Resolution)
+            if (binder.ResizeType == Plugins.OCR.Actions.ResizeType.Resolution)
             {
                 if (!Validate(txtWidth, !string.IsNullOrEmpty(txtWidth.Text), AR.ErrortxtWidthMissing)) return;
                 if (!Validate(txtHight, !string.IsNullOrEmpty(txtHight.Text), AR.ErrortxtHightMissing)) return;               
             }
-            if (binder.ResizeType == OCR.Actions.ResizeType.Percentage)
+            if (binder.ResizeType == Plugins.OCR.Actions.ResizeType.Percentage)
             {
                 if (!Validate(txtPercentage, !string.IsNullOrEmpty(txtPercentage.Text), AR.ErrortxtPercentageMissing)) return;
             }
-            if (binder.ResizeType == OCR.Actions.ResizeType.DiskSize)
+            if (binder.ResizeType == Plugins.OCR.Actions.ResizeType.DiskSize)
             {
                 if (!Validate(txtDiskSize, !string.IsNullOrEmpty(txtDiskSize.Text), AR.ErrortxtDiskSizeMissing)) return;
               

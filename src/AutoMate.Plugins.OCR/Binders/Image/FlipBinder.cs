@@ -1,0 +1,6 @@
+namespace AutoMate.Plugins.OCR.Binders.Image
+{
+    public class FlipBinder : ImageBinder
+    {
+    }
+}

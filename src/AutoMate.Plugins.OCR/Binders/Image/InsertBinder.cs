@@ -1,0 +1,22 @@
+using AutoMate.Plugins.OCR.Actions;
+
+namespace AutoMate.Plugins.OCR.Binders.Image
+{
+    public class InsertBinder : ImageBinder
+    {
+        public InsertType InsertType { get => Get<InsertType>(); set => Set(value); }
+        public OverlayImagePosition OverlayImagePosition { get => Get<OverlayImagePosition>(); set => Set(value); }
+        public string OverlayImage { get => Get<string>(); set => Set(value); }
+        public string OverlayString { get => Get<string>(); set => Set(value); }
+        /// <summary>The font family's name.</summary>
+        public string Font { get => Get<string>(); set => Set(value); }
+        public int Size { get => Get<int>(); set => Set(value); }
+        /// <summary>The colour's name, one of System.Windows.Media.Colors.</summary>
+        public string Color { get => Get<string>(); set => Set(value); }
+        public FontStyleType FontStyle { get => Get<FontStyleType>(); set => Set(value); }
+        public int Top { get => Get<int>(); set => Set(value); }
+        public int Left { get => Get<int>(); set => Set(value); }
+        public int TopPad { get => Get<int>(); set => Set(value); }
+        public int LeftPad { get => Get<int>(); set => Set(value); }
+    }
+}

@@ -1,0 +1,10 @@
+using AutoMate.Plugins.OCR.Actions;
+
+namespace AutoMate.Plugins.OCR.Binders.Image
+{
+    public class RotateBinder : ImageBinder
+    {
+        public RotateType RotateType { get => Get<RotateType>(); set => Set(value); }
+        public int CustomDegree { get => Get<int>(); set => Set(value); }
+    }
+}

@@ -1,0 +1,9 @@
+namespace AutoMate.Plugins.OCR.Binders.OCR
+{
+    public class GetWordsBinder : OCRBinder
+    {
+        public string Filter { get => Get<string>(); set => Set(value); }
+        public bool MatchCase { get => Get<bool>(); set => Set(value); }
+        public string Dataset { get => Get<string>(); set => Set(value); }
+    }
+}
