@@ -39,6 +39,8 @@ namespace AutoMate.Plugins.UI.WPF
         /// <summary>Shows the message at the control where the condition fails; returns the condition.</summary>
         public bool Validate(Control control, bool condition, string message)
         {
+            if (control.ToolTip is ToolTip shown)
+                shown.IsOpen = false;
             control.ToolTip = condition ? null : new ToolTip { Content = message, PlacementTarget = control, IsOpen = true };
             if (!condition)
                 control.Focus();
