@@ -59,6 +59,7 @@ namespace AutoMate.Host
             };
             ok.Click += (sender, e) =>
             {
+                ok.Focus(); // the field being edited hands its text to the binder
                 if (!editor.RaiseActivityValidating())
                     return;
                 editor.RaiseActivityChanging(parameters);
