@@ -14,13 +14,14 @@ namespace AutoMate.Plugins.OCR.Tests
             step["DestinationImage"] = @"C:\out.png";
             step["ResizeType"] = "Percentage";
             step["Percentage"] = "50";
+            step["DiskSize"] = "1.5";
             step["OverwriteIfExist"] = "True";
             var binder = new ResizeBinder();
             binder.Load(step);
 
             string changed = null;
             binder.PropertyChanged += (s, e) => changed = e.PropertyName;
-            binder.Percentage = 75;
+            binder.Percentage = "75";
             var saved = new AmlParam();
             binder.Save(saved, null);
 
@@ -30,6 +31,7 @@ namespace AutoMate.Plugins.OCR.Tests
             Assert.Equal("Percentage", saved["ResizeType"]);
             Assert.Equal("75", saved["Percentage"]);
             Assert.Equal("True", saved["OverwriteIfExist"]);
+            Assert.Equal("1.5", saved["DiskSize"]);
         }
     }
 }

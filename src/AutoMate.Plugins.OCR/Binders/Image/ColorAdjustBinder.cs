@@ -6,16 +6,16 @@ namespace AutoMate.Plugins.OCR.Binders.Image
     {
         public ColorAdjustType ColorAdjustType { get => Get<ColorAdjustType>(); set => Set(value); }
         public ColorModel ColorModel { get => Get<ColorModel>(); set => Set(value); }
-        public int Hue { get => Get<int>(); set => Set(value); }
-        public int Sat { get => Get<int>(); set => Set(value); }
-        public int Bri { get => Get<int>(); set => Set(value); }
-        public int RedHSB { get => Get<int>(); set => Set(value); }
-        public int GreenHSB { get => Get<int>(); set => Set(value); }
-        public int BlueHSB { get => Get<int>(); set => Set(value); }
-        public int Red { get => Get<int>(); set => Set(value); }
-        public int Green { get => Get<int>(); set => Set(value); }
-        public int Blue { get => Get<int>(); set => Set(value); }
-        public int Bright { get => Get<int>(); set => Set(value); }
-        public int Contrast { get => Get<int>(); set => Set(value); }
+        public string Hue { get => Get<string>(); set => Set(value); }
+        public string Sat { get => Get<string>(); set => Set(value); }
+        public string Bri { get => Get<string>(); set => Set(value); }
+        public string RedHSB { get => Get<string>(); set => Set(value); }
+        public string GreenHSB { get => Get<string>(); set => Set(value); }
+        public string BlueHSB { get => Get<string>(); set => Set(value); }
+        public string Red { get => Get<string>(); set => Set(value); }
+        public string Green { get => Get<string>(); set => Set(value); }
+        public string Blue { get => Get<string>(); set => Set(value); }
+        public string Bright { get => Get<string>(); set => Set(value); }
+        public string Contrast { get => Get<string>(); set => Set(value); }
     }
 }

@@ -2,9 +2,9 @@ namespace AutoMate.Plugins.OCR.Binders.Image
 {
     public class CropBinder : ImageBinder
     {
-        public int Top { get => Get<int>(); set => Set(value); }
-        public int Left { get => Get<int>(); set => Set(value); }
-        public int Width { get => Get<int>(); set => Set(value); }
-        public int Height { get => Get<int>(); set => Set(value); }
+        public string Top { get => Get<string>(); set => Set(value); }
+        public string Left { get => Get<string>(); set => Set(value); }
+        public string Width { get => Get<string>(); set => Set(value); }
+        public string Height { get => Get<string>(); set => Set(value); }
     }
 }

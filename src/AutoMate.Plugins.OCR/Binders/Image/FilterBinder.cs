@@ -5,7 +5,7 @@ namespace AutoMate.Plugins.OCR.Binders.Image
     public class FilterBinder : ImageBinder
     {
         public FilterType FilterType { get => Get<FilterType>(); set => Set(value); }
-        public int Sharp { get => Get<int>(); set => Set(value); }
-        public int Smooth { get => Get<int>(); set => Set(value); }
+        public string Sharp { get => Get<string>(); set => Set(value); }
+        public string Smooth { get => Get<string>(); set => Set(value); }
     }
 }

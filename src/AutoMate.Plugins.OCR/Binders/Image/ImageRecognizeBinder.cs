@@ -6,7 +6,7 @@ namespace AutoMate.Plugins.OCR.Binders.Image
     {
         public string HaystackImage { get => Get<string>(); set => Set(value); }
         public string NeedleImage { get => Get<string>(); set => Set(value); }
-        public int Tolerance { get => Get<int>(); set => Set(value); }
+        public string Tolerance { get => Get<string>(); set => Set(value); }
         public string Dataset { get => Get<string>(); set => Set(value); }
         public SearchBitmapPosition SearchBitmapPosition { get => Get<SearchBitmapPosition>(); set => Set(value); }
         public bool IfNewerThan { get => Get<bool>(); set => Set(value); }

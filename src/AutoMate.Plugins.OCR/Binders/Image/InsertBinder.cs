@@ -10,13 +10,13 @@ namespace AutoMate.Plugins.OCR.Binders.Image
         public string OverlayString { get => Get<string>(); set => Set(value); }
         /// <summary>The font family's name.</summary>
         public string Font { get => Get<string>(); set => Set(value); }
-        public int Size { get => Get<int>(); set => Set(value); }
+        public string Size { get => Get<string>(); set => Set(value); }
         /// <summary>The colour's name, one of System.Windows.Media.Colors.</summary>
         public string Color { get => Get<string>(); set => Set(value); }
         public FontStyleType FontStyle { get => Get<FontStyleType>(); set => Set(value); }
-        public int Top { get => Get<int>(); set => Set(value); }
-        public int Left { get => Get<int>(); set => Set(value); }
-        public int TopPad { get => Get<int>(); set => Set(value); }
-        public int LeftPad { get => Get<int>(); set => Set(value); }
+        public string Top { get => Get<string>(); set => Set(value); }
+        public string Left { get => Get<string>(); set => Set(value); }
+        public string TopPad { get => Get<string>(); set => Set(value); }
+        public string LeftPad { get => Get<string>(); set => Set(value); }
     }
 }

@@ -5,6 +5,6 @@ namespace AutoMate.Plugins.OCR.Binders.Image
     public class RotateBinder : ImageBinder
     {
         public RotateType RotateType { get => Get<RotateType>(); set => Set(value); }
-        public int CustomDegree { get => Get<int>(); set => Set(value); }
+        public string CustomDegree { get => Get<string>(); set => Set(value); }
     }
 }
