@@ -148,6 +148,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
         private void pickRegion_RegionHandler(OCRConfigConstruct config)
         {
+            this.rdbRegion.IsChecked = true;
             this.Binder.AllPage = false;
             this.Binder.Page = config.PageNo.ToString();
             this.Binder.Top = config.Top.ToString();

@@ -153,6 +153,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
         private void pickRegion_RegionHandler(OCRConfigConstruct construct)
         {
+            rdbRegion.IsChecked = true;
             Binder.AllPage = false;
             Binder.Page = construct.PageNo.ToString();
             Binder.Top = construct.Top.ToString();
