@@ -148,14 +148,20 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 frameWidth = Math.Max((pageInfo.Item2 / imDoc.ActualWidth * startX - frameLeft), 1);
             }
             else
+            {
+                frameLeft = pageInfo.Item2 / imDoc.ActualWidth * startX;
                 frameWidth = Math.Max(pageInfo.Item2 / imDoc.ActualWidth * pt.X - frameLeft, 1);
+            }
             if (startY > pt.Y)
             {
                 frameTop = pageInfo.Item3 / imDoc.ActualHeight * pt.Y;
                 frameHeight = Math.Max((pageInfo.Item3 / imDoc.ActualHeight * startY) - frameTop, 1);
             }
             else
+            {
+                frameTop = pageInfo.Item3 / imDoc.ActualHeight * startY;
                 frameHeight = Math.Max(pageInfo.Item3 / imDoc.ActualHeight * pt.Y - frameTop, 1);
+            }
 
             SetTextHandlers(false);
             txtLeft.Text = frameLeft.ToString(NUMBER_FORMAT, CultureInfo.InvariantCulture);
