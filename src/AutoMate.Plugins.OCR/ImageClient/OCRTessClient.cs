@@ -54,6 +54,7 @@ namespace AutoMate.Plugins.OCR.ImageClient
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
                 CreateNoWindow = true
             };
             try
