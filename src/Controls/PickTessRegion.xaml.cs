@@ -221,6 +221,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                         if (this.pageCount == 1)
                         {
                             _configConstruct.PageNo = 1;
+                            edPage.Text = "1";
                         }
                         if (this.pageCount > 1)
                         {
