@@ -118,7 +118,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
                         var pickRegion = new PickRegion(this.txtImage.Text, ocrConfig, this);
                         pickRegion.HideExactCopy();
-                        pickRegion.Owner = this.ActionWindow as Window;
+                        pickRegion.Owner = this.ActionWindow;
                         pickRegion.RegionCancel += this.pickRegion_RegionCancel;
                         pickRegion.RegionHandler += this.pickRegion_RegionHandler;
                         pickRegion.ShowDialog();
@@ -129,7 +129,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
                         var pickRegion = new PickTessRegion(this.txtImage.Text, ocrConfig, this);
                         pickRegion.HideExactCopy();
-                        pickRegion.Owner = this.ActionWindow as Window;
+                        pickRegion.Owner = this.ActionWindow;
                         pickRegion.RegionCancel += this.pickRegion_RegionCancel;
                         pickRegion.RegionHandler += this.pickRegion_RegionHandler;
                         pickRegion.ShowDialog();

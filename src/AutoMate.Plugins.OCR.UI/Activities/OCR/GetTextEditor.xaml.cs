@@ -25,9 +25,9 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
             ActivityValidating += GetTextEditor_ActivityValidating;
         }
 
-        private Binders.OCR.GetTextBinder Binder
+        private GetTextBinder Binder
         {
-            get => DataContext as Binders.OCR.GetTextBinder;
+            get => DataContext as GetTextBinder;
             set => DataContext = value;
         }
 
@@ -124,7 +124,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
                         pickRegion.RegionCancel += pickRegion_RegionCancel;
                         pickRegion.RegionHandler += pickRegion_RegionHandler;
-                        _ = pickRegion.ShowDialog();
+                        pickRegion.ShowDialog();
                     }
                     else
                     {
@@ -138,17 +138,17 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
 
                         pickRegion.RegionCancel += pickRegion_RegionCancel;
                         pickRegion.RegionHandler += pickRegion_RegionHandler;
-                        _ = pickRegion.ShowDialog();
+                        pickRegion.ShowDialog();
                     }
                 }
                 else
                 {
-                    _ = Validate(txtImage, false, R.ErrorOCRMissingValidImage);
+                    Validate(txtImage, false, R.ErrorOCRMissingValidImage);
                 }
             }
             else
             {
-                _ = Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), R.ErrorOCRMissingImage);
+                Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), R.ErrorOCRMissingImage);
             }
         }
 
@@ -203,7 +203,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                 var selectedItem = (System.Collections.Generic.KeyValuePair<object, string>)cbOcrEngine.SelectedItem;
                 var selectedEnum = Enum.Parse(typeof(OcrEngineType), selectedItem.Value);
 
-                var unselectedItems = cmbLanguages.SelectedItems?.Select(l => (object)l.ItemValue)?.ToList();
+                var selectedLanguages = cmbLanguages.SelectedItems?.Select(l => l.ItemValue)?.ToList();
                 switch (selectedEnum)
                 {
                     case OcrEngineType.Legacy:
@@ -214,7 +214,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                         break;
                 }
 
-                if (unselectedItems != null) cmbLanguages.SetSelectedItems(unselectedItems);
+                if (selectedLanguages != null) cmbLanguages.SetSelectedItems(selectedLanguages);
 
                 if (rdbRegion.IsChecked == true)
                 {

@@ -7,8 +7,7 @@ using AutoMate.Plugins.UI.WPF;
 using System;
 using System.IO;
 using System.Linq;
-using AutoMateX = AutoMate.Resources.Plugins.OCR.R;
-using Binders = AutoMate.Plugins.OCR.Binders.OCR;
+using R = AutoMate.Resources.Plugins.OCR.R;
 using System.Collections.Generic;
 
 namespace AutoMate.Plugins.OCR.UI.Activities.OCR
@@ -31,35 +30,35 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
         private void GetWordsEditor_ActivityValidating(object sender, ActivityValidateEventArgs args)
         {
             args.IsValid = false;
-            if (!Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), AutoMateX.ErrorOCRMissingImage))            
+            if (!Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), R.ErrorOCRMissingImage))            
                 return;
             if (rdbRegion.IsChecked == true)
             {
-                if (!Validate(txtTop, !string.IsNullOrWhiteSpace(txtTop.Text), AutoMateX.ErrorOCRMissingTop))
+                if (!Validate(txtTop, !string.IsNullOrWhiteSpace(txtTop.Text), R.ErrorOCRMissingTop))
                     return;
 
-                if (!Validate(txtLeft, !string.IsNullOrWhiteSpace(txtLeft.Text), AutoMateX.ErrorOCRMissingLeft))
+                if (!Validate(txtLeft, !string.IsNullOrWhiteSpace(txtLeft.Text), R.ErrorOCRMissingLeft))
                     return;
 
-                if (!Validate(txtWidth, !string.IsNullOrWhiteSpace(txtWidth.Text), AutoMateX.ErrorOCRMissingWidth))
+                if (!Validate(txtWidth, !string.IsNullOrWhiteSpace(txtWidth.Text), R.ErrorOCRMissingWidth))
                     return;
 
-                if (!Validate(txtHeight, !string.IsNullOrWhiteSpace(txtHeight.Text), AutoMateX.ErrorOCRMissingHeight))
+                if (!Validate(txtHeight, !string.IsNullOrWhiteSpace(txtHeight.Text), R.ErrorOCRMissingHeight))
                     return;
             }
             if (rdbPages.IsChecked == true)
             {
-                if (!Validate(txtPage, !string.IsNullOrEmpty(txtPage.Text), AutoMateX.ErrorOCRMissingPage))
+                if (!Validate(txtPage, !string.IsNullOrEmpty(txtPage.Text), R.ErrorOCRMissingPage))
                     return;
             }
 
             if (cmbLanguages.SelectedItems.Count == 0)
             {
-                System.Windows.MessageBox.Show(AutoMateX.ErrorOCRMissingLanguage);
+                System.Windows.MessageBox.Show(R.ErrorOCRMissingLanguage);
             }
             else
             {
-                if (!Validate(txtDataset, !string.IsNullOrEmpty(txtDataset.Text), AutoMateX.ErrorOCRMissingDataset))
+                if (!Validate(txtDataset, !string.IsNullOrEmpty(txtDataset.Text), R.ErrorOCRMissingDataset))
                     return;
 
                 args.IsValid = true;
@@ -122,7 +121,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                         config.InvertImage = Binder.InvertImage;
                         var pickRegion = new PickRegion(txtImage.Text, config, this);
                         pickRegion.HideExactCopy();
-                        pickRegion.Owner = ActionWindow as System.Windows.Window;
+                        pickRegion.Owner = ActionWindow;
                         pickRegion.RegionCancel += pickRegion_RegionCancel;
                         pickRegion.RegionHandler += pickRegion_RegionHandler;
                         pickRegion.ShowDialog();
@@ -132,7 +131,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                         config.PageSegMode = Binder.PageSegMode;
                         var pickTessRegion = new PickTessRegion(txtImage.Text, config, this);
                         pickTessRegion.HideExactCopy();
-                        pickTessRegion.Owner = ActionWindow as System.Windows.Window;
+                        pickTessRegion.Owner = ActionWindow;
                         pickTessRegion.RegionCancel += pickRegion_RegionCancel;
                         pickTessRegion.RegionHandler += pickRegion_RegionHandler;
                         pickTessRegion.ShowDialog();
@@ -140,13 +139,13 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
                 }
                 else
                 {
-                    if (!Validate(txtImage, false, AutoMateX.ErrorOCRMissingValidImage))
+                    if (!Validate(txtImage, false, R.ErrorOCRMissingValidImage))
                         return;
                 }
             }
             else
             {
-                if (!Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), AutoMateX.ErrorOCRMissingImage))
+                if (!Validate(txtImage, !string.IsNullOrEmpty(txtImage.Text), R.ErrorOCRMissingImage))
                     return;
             }
         }
@@ -197,7 +196,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.OCR
             {
                 var keyPairValue = (System.Collections.Generic.KeyValuePair<object, string>)cbOcrEngine.SelectedItem;
                 var selectedValue = Enum.Parse(typeof(OcrEngineType), keyPairValue.Value);
-                var selectedLanguages = cmbLanguages.SelectedItems?.Select(l => (object)l.ItemValue).ToList();
+                var selectedLanguages = cmbLanguages.SelectedItems?.Select(l => l.ItemValue).ToList();
                 switch (selectedValue)
                 {
                     case OcrEngineType.Legacy:
