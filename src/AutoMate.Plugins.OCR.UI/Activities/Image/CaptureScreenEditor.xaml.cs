@@ -73,8 +73,6 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
         /// <param name="args">ActivityChangingEventArgs</param>
         private void CaptureScreenEditor_ActivityChanging(object sender, ActivityChangingEventArgs args)
         {
-            AmlParam activityParameters = args.Parameters;
-
             // Save the editor's properties into the parameters for the activity.
             this.Binder.Save(args.Parameters, this);
         }

@@ -44,19 +44,19 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
             public string ColorName { get; set; }
         }
 
-        public class ColorUtilsFinal
+        public class ColorUtils
         {
             public static List<string> SimpleColorList
             {
                 get
                 {
-                    List<string> the_list = new List<string>();
+                    List<string> colorNames = new List<string>();
                     foreach (var prop
                       in typeof(System.Windows.Media.Colors).GetProperties())
                     {
-                        the_list.Add(prop.Name);
+                        colorNames.Add(prop.Name);
                     }
-                    return the_list;
+                    return colorNames;
                 }
             }
 
@@ -74,8 +74,8 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
 
             private static SolidColorBrush ConvertToSolidColorBrush(string colorName)
             {
-                BrushConverter rdb = new BrushConverter();
-                return rdb.ConvertFromString(colorName) as SolidColorBrush;
+                BrushConverter converter = new BrushConverter();
+                return converter.ConvertFromString(colorName) as SolidColorBrush;
             }
         }
 
@@ -89,7 +89,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
 
             LoadSystemFonts();
             cmbFont.ItemsSource = this.SystemFonts;
-            cmbColor.ItemsSource = InsertEditor.ColorUtilsFinal.LoadColors();
+            cmbColor.ItemsSource = InsertEditor.ColorUtils.LoadColors();
         }
 
         public InsertBinder Binder
@@ -114,7 +114,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
             if (!Validate(txtDestinationImage, !string.IsNullOrEmpty(txtDestinationImage.Text), AutoMate.Resources.Plugins.OCR.R.ErrorDestinationImageEmpty))
                 return;
 
-            InsertBinder activityBinder = Binder as InsertBinder;
+            InsertBinder activityBinder = Binder;
 
             if (activityBinder.InsertType == AutoMate.Plugins.OCR.Actions.InsertType.Image)
             {

@@ -44,7 +44,7 @@ namespace AutoMate.Plugins.OCR.UI.Activities.Image
             if (!Validate(txtDestinationImage, !string.IsNullOrEmpty(txtDestinationImage.Text), AutoMate.Resources.Plugins.OCR.R.ErrorDestinationImageEmpty))
                 return;
 
-            RotateBinder activityBinder = Binder as RotateBinder;
+            RotateBinder activityBinder = Binder;
 
             if (activityBinder.RotateType == RotateType.Custom)
             {
