@@ -57,14 +57,14 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         private double frameWidth = 0;
         private double frameHeight = 0;
         private const string NUMBER_FORMAT = "N0";
-        private CancellationTokenSource _cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
         private readonly OCRConfigConstruct _configConstruct;
 
         private readonly ActivityPropertyPane _activityPropertyPane;
 
         // Image and page count
         private int pageCount;
-        private (BitmapSource, int, int) pageInfo;
+        private (BitmapSource Image, int Width, int Height) pageInfo;
         string filePath = string.Empty;
         public PickTessRegion(string fileName, OCRConfigConstruct ocrConfigConstruct, ActivityPropertyPane activityPropertyPane)
         {
@@ -75,7 +75,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
             this._activityPropertyPane = activityPropertyPane;
             this.Closing += PickTessRegion_Closing;
             this.Closed += PickTessRegion_Closed;
-            this._cancellationToken = new CancellationTokenSource();
+            this._cancellationTokenSource = new CancellationTokenSource();
         }
 
         private void fmMain_Loaded(object sender, RoutedEventArgs e)
@@ -116,8 +116,8 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 startX = pt.X;
                 startY = pt.Y;
 
-                frameLeft = pageInfo.Item2 / imDoc.ActualWidth * startX;
-                frameTop = pageInfo.Item3 / imDoc.ActualHeight * startY;
+                frameLeft = pageInfo.Width / imDoc.ActualWidth * startX;
+                frameTop = pageInfo.Height / imDoc.ActualHeight * startY;
                 frameWidth = 0;
                 frameHeight = 0;
 
@@ -144,23 +144,23 @@ namespace AutoMate.Plugins.OCR.UI.Controls
 
             if (startX > pt.X)
             {
-                frameLeft = pageInfo.Item2 / imDoc.ActualWidth * pt.X;
-                frameWidth = Math.Max((pageInfo.Item2 / imDoc.ActualWidth * startX - frameLeft), 1);
+                frameLeft = pageInfo.Width / imDoc.ActualWidth * pt.X;
+                frameWidth = Math.Max((pageInfo.Width / imDoc.ActualWidth * startX - frameLeft), 1);
             }
             else
             {
-                frameLeft = pageInfo.Item2 / imDoc.ActualWidth * startX;
-                frameWidth = Math.Max(pageInfo.Item2 / imDoc.ActualWidth * pt.X - frameLeft, 1);
+                frameLeft = pageInfo.Width / imDoc.ActualWidth * startX;
+                frameWidth = Math.Max(pageInfo.Width / imDoc.ActualWidth * pt.X - frameLeft, 1);
             }
             if (startY > pt.Y)
             {
-                frameTop = pageInfo.Item3 / imDoc.ActualHeight * pt.Y;
-                frameHeight = Math.Max((pageInfo.Item3 / imDoc.ActualHeight * startY) - frameTop, 1);
+                frameTop = pageInfo.Height / imDoc.ActualHeight * pt.Y;
+                frameHeight = Math.Max((pageInfo.Height / imDoc.ActualHeight * startY) - frameTop, 1);
             }
             else
             {
-                frameTop = pageInfo.Item3 / imDoc.ActualHeight * startY;
-                frameHeight = Math.Max(pageInfo.Item3 / imDoc.ActualHeight * pt.Y - frameTop, 1);
+                frameTop = pageInfo.Height / imDoc.ActualHeight * startY;
+                frameHeight = Math.Max(pageInfo.Height / imDoc.ActualHeight * pt.Y - frameTop, 1);
             }
 
             SetTextHandlers(false);
@@ -186,7 +186,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
 
         private void LoadImage()
         {
-            if (!(_cancellationToken?.IsCancellationRequested ?? false))
+            if (!(_cancellationTokenSource?.IsCancellationRequested ?? false))
             {
                 Task.Factory.StartNew(() =>
                 {
@@ -194,7 +194,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                     {
                         this.pageCount = ImageLoader.GetPageCount(this.filePath);
                         this.pageInfo = ImageLoader.GetPageInfo(this.filePath, this._configConstruct.PageNo);
-                        this.pageInfo.Item1?.Freeze();
+                        this.pageInfo.Image?.Freeze();
                     }
                     catch (Exception ex)
                     {
@@ -213,7 +213,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
 
                     this.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        imDoc.Source = this.pageInfo.Item1;
+                        imDoc.Source = this.pageInfo.Image;
                         imDoc.Visibility = Visibility.Visible;
                         lbPages.Content = this.pageCount.ToString();
 
@@ -242,7 +242,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                             }
                         }));
                     }));
-                }, _cancellationToken.Token);
+                }, _cancellationTokenSource.Token);
             }
             edPage.TextChanged -= this.pageNumber_TextChanged;
             edPage.Text = this._configConstruct.PageNo.ToString();
@@ -251,7 +251,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
 
         private bool IsImgLoaded()
         {
-            return pageInfo.Item1 != null;
+            return pageInfo.Image != null;
         }
 
         private void DoOCR()
@@ -270,7 +270,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
             var page = Int32.Parse(this.edPage.Text);
 
             //run in background to avoid ui pausing on long processing
-            if (!(_cancellationToken?.IsCancellationRequested ?? false))
+            if (!(_cancellationTokenSource?.IsCancellationRequested ?? false))
             {
                 Task.Factory.StartNew(() =>
                 {
@@ -315,7 +315,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                             Mouse.OverrideCursor = null;
                         }));
                     }
-                }, _cancellationToken.Token);
+                }, _cancellationTokenSource.Token);
             }
         }
 
@@ -338,7 +338,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 edPage.Text = page.ToString();
 
             this.pageInfo = ImageLoader.GetPageInfo(this.filePath, page);
-            imDoc.Source = this.pageInfo.Item1;
+            imDoc.Source = this.pageInfo.Image;
         }
 
         public void HideExactCopy()
@@ -358,8 +358,8 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         private void UpdateRectangle()
         {
             //calculate canvas mapping
-            var scaleX = imDoc.ActualWidth / pageInfo.Item2;
-            var scaleY = imDoc.ActualHeight / pageInfo.Item3;
+            var scaleX = imDoc.ActualWidth / pageInfo.Width;
+            var scaleY = imDoc.ActualHeight / pageInfo.Height;
 
             //calculate shape
             var left = scaleX * this.frameLeft;
@@ -378,15 +378,15 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         {
             SetTextHandlers(false);
 
-            if (left < 0 || left >= pageInfo.Item2)
+            if (left < 0 || left >= pageInfo.Width)
                 left = 0;
-            if (top < 0 || top >= pageInfo.Item3)
+            if (top < 0 || top >= pageInfo.Height)
                 top = 0;
 
-            if (width < 0 || left + width > pageInfo.Item2)
-                width = pageInfo.Item2 - left;
-            if (height < 0 || top + height > pageInfo.Item3)
-                height = pageInfo.Item3 - top;
+            if (width < 0 || left + width > pageInfo.Width)
+                width = pageInfo.Width - left;
+            if (height < 0 || top + height > pageInfo.Height)
+                height = pageInfo.Height - top;
 
             txtLeft.Text = left.ToString();
             txtTop.Text = top.ToString();
@@ -573,12 +573,12 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         private void PickTessRegion_Closed(Object sender, EventArgs e)
         {
             //dispose the tokensource
-            _cancellationToken.Dispose();
+            _cancellationTokenSource.Dispose();
         }
 
         private void PickTessRegion_Closing(object sender, CancelEventArgs e)
         {
-            _cancellationToken.Cancel();
+            _cancellationTokenSource.Cancel();
             this.IsEnabled = true;
             Mouse.OverrideCursor = null;
         }

@@ -12,7 +12,7 @@ namespace AutoMate.Plugins.OCR.Core
         }
 
         /// <summary>The page (from 1) as a bitmap, with its width and height in pixels.</summary>
-        public static (BitmapSource, int, int) GetPageInfo(string file, int page)
+        public static (BitmapSource Image, int Width, int Height) GetPageInfo(string file, int page)
         {
             var frames = Decode(file).Frames;
             var frame = frames[Math.Min(Math.Max(page, 1), frames.Count) - 1];
