@@ -40,7 +40,6 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         bool Dwn = false;
         Rect Frame;
         BitmapSource bmp1;
-        TransformedBitmap bmp2;
         
         private string filePath = string.Empty;
 
@@ -62,14 +61,13 @@ namespace AutoMate.Plugins.OCR.UI.Controls
         private void fmMain_Loaded(object sender, RoutedEventArgs e)
         {
             CrOCR.Engine_Initialize();
-            StringBuilder sbErrMsg = new StringBuilder(1024 + 1);
 
             CrOCR.Cfg_Create(ref CfgObj);
             CrOCR.Ocr_Create(CfgObj, ref OcrObj);
             CrOCR.Img_Create(OcrObj, ref ImgObj);
 
             // set default values for options
-            int iRetVal = CrOCR.Cfg_LoadOptions(CfgObj, "Config.dat");
+            CrOCR.Cfg_LoadOptions(CfgObj, "Config.dat");
 
             bkRecognize.IsEnabled = false;
 
@@ -165,7 +163,6 @@ namespace AutoMate.Plugins.OCR.UI.Controls
 
             Point curMouseDownPoint = e.GetPosition(imDoc);
             Dwn = true;
-            float fScale = GetCurDocScale();
             
             //Restrict user drawing outside of the image 
             Frame.X = curMouseDownPoint.X / (float)imDoc.ActualWidth * iWidth;
@@ -272,11 +269,8 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 gridPages.Visibility = Visibility.Visible;
                 
             }
-            int nDataSize, nBitCnt, nWidth, nHeight,nBmpDataSize, nBlockSize;
+            int nBitCnt, nWidth, nHeight, nBmpDataSize, nBlockSize;
             byte[] bitmapData;
-            nBitCnt = 24;
-            nWidth = (int)imageCanvas.ActualWidth;
-            nHeight = (int)imageCanvas.ActualHeight;
             nWidth = 0;            
             nHeight = 0;
 
@@ -404,11 +398,8 @@ namespace AutoMate.Plugins.OCR.UI.Controls
             edPage.Text = (nPage + 1).ToString();
             CrOCR.Img_OCR(ImgObj, 0, 127, 0);
 
-            int nDataSize, nBitCnt, nWidth, nHeight,nBmpDataSize, nBlockSize;
+            int nBitCnt, nWidth, nHeight, nBmpDataSize, nBlockSize;
             byte[] bitmapData;
-            nBitCnt = 24;
-            nWidth = (int)imageCanvas.ActualWidth;
-            nHeight = (int)imageCanvas.ActualHeight;
             nWidth = 0;
             nHeight = 0;
             
