@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace AutoMate.Plugins.OCR.UI.Controls
 {
     /// <summary>
-    /// Interaction logic for FileOptionsControlFiltering.xaml
+    /// Interaction logic for FileOptionsFilterControl.xaml
     /// </summary>
     public partial class FileOptionsFilterControl : UserControl
     {

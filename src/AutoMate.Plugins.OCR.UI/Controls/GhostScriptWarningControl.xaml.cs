@@ -10,7 +10,7 @@ using Microsoft.Win32;
 namespace AutoMate.Plugins.OCR.UI.Controls
 {
     /// <summary>
-    /// Interaction logic for GhostScriptWarning.xaml
+    /// Interaction logic for GhostScriptWarningControl.xaml
     /// </summary>
     public partial class GhostScriptWarningControl
     {
