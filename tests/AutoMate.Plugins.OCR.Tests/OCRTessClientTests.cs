@@ -120,5 +120,15 @@ namespace AutoMate.Plugins.OCR.Tests
 
             Assert.Contains("fin", error.Message);
         }
+
+        [Fact]
+        public void ARegionBesideTheImageFailsAsAnActivityError()
+        {
+            var file = Path.Combine(folder, "word.png");
+            using (var page = Page(("HARBOUR", 20, 100)))
+                page.Save(file, ImageFormat.Png);
+
+            Assert.Throws<ActivityException>(() => Read(file, 1, new Rectangle(1000, 0, 100, 100), "eng"));
+        }
     }
 }

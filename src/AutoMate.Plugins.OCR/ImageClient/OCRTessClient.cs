@@ -33,6 +33,8 @@ namespace AutoMate.Plugins.OCR.ImageClient
             {
                 image.SelectActiveFrame(FrameDimension.Page, Math.Min(Math.Max(page, 1), image.GetFrameCount(FrameDimension.Page)) - 1);
                 var area = region.IsEmpty ? new Rectangle(0, 0, image.Width, image.Height) : Rectangle.Intersect(region, new Rectangle(0, 0, image.Width, image.Height));
+                if (area.Width == 0 || area.Height == 0)
+                    throw new ActivityException($"The region {region.X}, {region.Y}, {region.Width} x {region.Height} lies outside the page.");
                 var scale = Math.Max(config.Scale, 1);
                 using (var cut = new Bitmap(area.Width * scale, area.Height * scale))
                 {
