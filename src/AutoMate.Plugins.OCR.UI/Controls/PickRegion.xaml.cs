@@ -348,6 +348,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                     if (ret > 0x70000000)
                     {
                         ShowError("Ocr_OcrImg", ret);
+                        bkRecognize.IsEnabled = true;
                         return;
                     }
                     bkRecognize.IsEnabled = true;
