@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
 using AutoMate.Resources.Plugins.OCR;
@@ -69,7 +70,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                 double latestVersion = 0;
                 using (var rk = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall"))
                 {
-                    foreach (var skName in rk.GetSubKeyNames())
+                    foreach (var skName in rk?.GetSubKeyNames() ?? new string[0])
                     {
                         using (var sk = rk.OpenSubKey(skName))
                         {
@@ -79,7 +80,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                                 && displayName.Equals("GPL Ghostscript", StringComparison.OrdinalIgnoreCase))
                             {
                                 var displayVersion = (string)sk.GetValue("DisplayVersion");
-                                latestVersion = Math.Max(latestVersion, Convert.ToDouble(displayVersion, CultureInfo.InvariantCulture));                                        
+                                latestVersion = Math.Max(latestVersion, Convert.ToDouble(displayVersion == null ? null : string.Join(".", displayVersion.Split('.').Take(2)), CultureInfo.InvariantCulture));                                        
                             }                                 
                         }
                     }
