@@ -209,6 +209,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                             }
                             this.RegionCancel?.Invoke(this);
                         }));
+                        return;
                     }
 
                     this.Dispatcher.BeginInvoke(new Action(() =>
