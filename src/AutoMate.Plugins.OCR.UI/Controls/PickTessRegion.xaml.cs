@@ -227,6 +227,7 @@ namespace AutoMate.Plugins.OCR.UI.Controls
                         if (this.pageCount > 1)
                         {
                            gridPages.Visibility = Visibility.Visible;
+                           edPage.Text = Math.Min(_configConstruct.PageNo, this.pageCount).ToString();
                         }
                         this.IsLoading = false;
                         this.Dispatcher.Invoke(new Action(() =>
